@@ -41,17 +41,19 @@ namespace SelroTro.Expertis.Testy
                     "SP1;FV/1;2026-11-02;Nowak;100.00;23.00",
                     "SP1;FV/2;2026-11-05;Nowak;100.00;23.00",
                     "SP1;FV/3;2026-11-01;Nowak;100.00;23.00",
+                    "SP1;FV/7;2026-11-03;Nowak;100.00;23.00",
                     "SP2;KF/1;2026-11-03;Nowak;100.00;23.00" },
                 new[] {
-                    "SP1;FV/1;2026-11-02;Nowak;100.00;23.00",
-                    "SP1;FV/2;2026-11-05;Nowak;100.00;23.00",
                     "SP1;FV/4;2026-11-06;Nowak;100.00;23.00",
+                    "SP1;FV/7;2026-11-03;Nowak;100.00;23.00",
                     "SP2;KF/2;2026-11-03;Nowak;100.00;23.00" });
 
             ZWDokument zwrotnica = new ZWDokument();
-            Assert.Empty(zwrotnica.ZwrocRoznice(new DateTime(2026, 11, 2, 15, 30, 0), new DateTime(2026, 11, 5, 8, 0, 0), "SP1"));
-            Assert.Equal(2, zwrotnica.ZwrocRoznice(new DateTime(2026, 11, 1), new DateTime(2026, 11, 6), "SP1").Length);
-            Assert.Equal(2, zwrotnica.ZwrocRoznice(new DateTime(2026, 11, 2), new DateTime(2026, 11, 5), "SP2").Length);
+            Assert.Equal(new[] {
+                "FV/1;Nowak;Brak dokumentu w systemie Xpertis",
+                "FV/2;Nowak;Brak dokumentu w systemie Xpertis" },
+                zwrotnica.ZwrocRoznice(new DateTime(2026, 11, 2, 15, 30, 0), new DateTime(2026, 11, 5, 8, 0, 0), "SP1"));
+            Assert.Empty(zwrotnica.ZwrocRoznice(new DateTime(2026, 11, 3), new DateTime(2026, 11, 4), "SP1"));
         }
     }
 }
