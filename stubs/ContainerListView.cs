@@ -80,8 +80,8 @@ namespace SelroTro.Komponenty.TreeList
                 ListView lista = _lista;
                 ContainerListViewItem wiersz = new ContainerListViewItem(tekst);
                 for (int i = 1; i < lista.Columns.Count; i++) wiersz.SubItems.Add("");
+                wiersz.BackColor = _lista.KolorWiersza(lista.Items.Count);
                 lista.Items.Add(wiersz);
-                _lista.KolorujWiersze();
                 return wiersz;
             }
 
@@ -95,7 +95,6 @@ namespace SelroTro.Komponenty.TreeList
 
         private int _kolumnaSortowania = -1;
         private bool _malejaco;
-        private Color _backColorAlternating = Color.Empty;
 
         public ContainerListView()
         {
@@ -112,11 +111,7 @@ namespace SelroTro.Komponenty.TreeList
 
         #region Właściwości
 
-        public Color BackColorAlternating
-        {
-            get { return _backColorAlternating; }
-            set { _backColorAlternating = value; KolorujWiersze(); }
-        }
+        public Color BackColorAlternating { get; set; }
 
         public new GridLines GridLines
         {
@@ -182,13 +177,20 @@ namespace SelroTro.Komponenty.TreeList
         #endregion
 
         /// <summary>
-        /// Koloruje co drugi wiersz kolorem BackColorAlternating
+        /// Kolor wiersza: co drugi wiersz w kolorze BackColorAlternating
         /// </summary>
-        internal void KolorujWiersze()
+        internal Color KolorWiersza(int indeks)
+        {
+            return indeks % 2 == 1 && !BackColorAlternating.IsEmpty ? BackColorAlternating : BackColor;
+        }
+
+        /// <summary>
+        /// Koloruje wiersze po zmianie ich kolejności
+        /// </summary>
+        private void KolorujWiersze()
         {
             ListView lista = this;
-            for (int i = 0; i < lista.Items.Count; i++)
-                lista.Items[i].BackColor = i % 2 == 1 && !_backColorAlternating.IsEmpty ? _backColorAlternating : BackColor;
+            for (int i = 0; i < lista.Items.Count; i++) lista.Items[i].BackColor = KolorWiersza(i);
         }
     }
 }
