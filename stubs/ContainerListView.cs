@@ -115,7 +115,6 @@ namespace SelroTro.Komponenty.TreeList
 
         public new GridLines GridLines
         {
-            get { return base.GridLines ? GridLines.Both : GridLines.None; }
             set { base.GridLines = value == GridLines.Both; }
         }
 
