@@ -98,7 +98,7 @@ namespace SelroTro.Expertis
         /// <summary>
         /// Wyznacza różnice dla wybranego typu dokumentu i wyświetla je
         /// </summary>
-        private void btnCsv_Click(object sender, EventArgs e)
+        private void btnRoznice_Click(object sender, EventArgs e)
         {
             FmProgressMaly progress = new FmProgressMaly();
             progress.Pokaz();
@@ -240,7 +240,7 @@ namespace SelroTro.Expertis
             this.btnRoznice.TabIndex = 10;
             this.btnRoznice.Text = "Sprawdź różnice";
             this.btnRoznice.UseVisualStyleBackColor = true;
-            this.btnRoznice.Click += new EventHandler(this.btnCsv_Click);
+            this.btnRoznice.Click += new EventHandler(this.btnRoznice_Click);
             // 
             // btnZamknij
             // 
