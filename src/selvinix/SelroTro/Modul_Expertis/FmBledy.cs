@@ -132,11 +132,7 @@ namespace SelroTro.Expertis
             bool eksportOK = true;
             try
             {
-                using (StringWriter sw = new StringWriter())
-                {
-                    File.WriteAllLines(n_sciezkaCSV, iDaneDoEksportu.ToArray(), Encoding.Default);
-                    sw.Close();
-                }
+                File.WriteAllLines(n_sciezkaCSV, iDaneDoEksportu.ToArray(), Encoding.Default);
             }
             catch (Exception)
             {
