@@ -164,10 +164,7 @@ namespace SelroTro.Expertis
 
         private string[] DajRoznice(string typDokumentu)
         {
-            DateTime od = dtmDataOd.Value;
-            DateTime doo = dtmDataDo.Value;
-
-            return zwrotnica.ZwrocRoznice(od, doo, typDokumentu);
+            return zwrotnica.ZwrocRoznice(dtmDataOd.Value, dtmDataDo.Value, typDokumentu);
         }
 
         /// <summary>
