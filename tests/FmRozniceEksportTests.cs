@@ -73,14 +73,14 @@ namespace SelroTro.Expertis.Testy
         /// <summary>
         /// Klika "Sprawdź różnice" w oknie modułu dla rejestru wpisanego w polu SP1 i zakresu dat
         /// </summary>
-        private static void Sprawdz(string rejestr, DateTime od, DateTime doo)
+        private static void Sprawdz(string rejestr, DateTime dataOd, DateTime dataDo)
         {
             using (FmRozniceEksport okno = new FmRozniceEksport(null))
             {
                 okno.Show();
                 Pomoc.Kontrolka<TextBox>(okno, "edRejestr").Text = rejestr;
-                Pomoc.Kontrolka<DateTimePicker>(okno, "dtmDataOd").Value = od;
-                Pomoc.Kontrolka<DateTimePicker>(okno, "dtmDataDo").Value = doo;
+                Pomoc.Kontrolka<DateTimePicker>(okno, "dtmDataOd").Value = dataOd;
+                Pomoc.Kontrolka<DateTimePicker>(okno, "dtmDataDo").Value = dataDo;
                 Pomoc.Kontrolka<Button>(okno, "btnRoznice").PerformClick();
             }
         }

@@ -21,17 +21,17 @@ namespace SelroTro.Expertis.Zwrotnica
         /// <summary>
         /// Wyznacza różnice pomiędzy dokumentami rejestru w systemach ProfiBiznes i Xpertis
         /// </summary>
-        /// <param name="od">Data początkowa (włącznie)</param>
-        /// <param name="doo">Data końcowa (włącznie)</param>
+        /// <param name="dataOd">Data początkowa (włącznie)</param>
+        /// <param name="dataDo">Data końcowa (włącznie)</param>
         /// <param name="typDokumentu">Rejestr dokumentów</param>
         /// <returns>Wiersze "numer;kontrahent;treść"; null gdy brak połączenia z systemem Xpertis</returns>
-        public string[] ZwrocRoznice(DateTime od, DateTime doo, string typDokumentu)
+        public string[] ZwrocRoznice(DateTime dataOd, DateTime dataDo, string typDokumentu)
         {
             string polaczenieXpertis = DajPolaczenie(def_Xpertis);
             if (string.IsNullOrEmpty(polaczenieXpertis)) return null;
 
-            Dictionary<string, DataRow> xpertis = DajDokumenty(polaczenieXpertis, od, doo, typDokumentu);
-            Dictionary<string, DataRow> profiBiznes = DajDokumenty(DajPolaczenie(def_ProfiBiznes), od, doo, typDokumentu);
+            Dictionary<string, DataRow> xpertis = DajDokumenty(polaczenieXpertis, dataOd, dataDo, typDokumentu);
+            Dictionary<string, DataRow> profiBiznes = DajDokumenty(DajPolaczenie(def_ProfiBiznes), dataOd, dataDo, typDokumentu);
 
             List<string> roznice = new List<string>();
             foreach (DataRow pb in profiBiznes.Values)
@@ -71,13 +71,13 @@ namespace SelroTro.Expertis.Zwrotnica
         /// <summary>
         /// Zwraca dokumenty rejestru z zakresu dat (obie daty włącznie) według numeru księgowego
         /// </summary>
-        private Dictionary<string, DataRow> DajDokumenty(string polaczenie, DateTime od, DateTime doo, string typDokumentu)
+        private Dictionary<string, DataRow> DajDokumenty(string polaczenie, DateTime dataOd, DateTime dataDo, string typDokumentu)
         {
             Dictionary<string, DataRow> dokumenty = new Dictionary<string, DataRow>();
             foreach (DataRow dokument in CLBazaDanych.PobierzDokumenty(polaczenie).Rows)
             {
                 DateTime data = (DateTime)dokument["Data"];
-                if ((string)dokument["Rejestr"] == typDokumentu && data >= od.Date && data <= doo.Date)
+                if ((string)dokument["Rejestr"] == typDokumentu && data >= dataOd.Date && data <= dataDo.Date)
                     dokumenty[(string)dokument["Numer"]] = dokument;
             }
             return dokumenty;
