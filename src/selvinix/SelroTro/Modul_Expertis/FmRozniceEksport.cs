@@ -137,8 +137,8 @@ namespace SelroTro.Expertis
         /// <param name="iDaneDoEksportu">Wiersze do zapisania w pliku</param>
         public static void EksportDoPlikuCSV(Form iParent, List<String> iDaneDoEksportu)
         {
-            CLExport CL_XLS = new CLExport();
-            String n_sciezkaCSV = CL_XLS.Export_SciezkaCSV("", true);
+            CLExport clExport = new CLExport();
+            String n_sciezkaCSV = clExport.Export_SciezkaCSV("", true);
 
             if (string.IsNullOrEmpty(n_sciezkaCSV)) return;
 
