@@ -48,7 +48,7 @@ namespace SelroTro.Expertis
         #region Widok
 
         /// <summary>
-        /// Inicjalizacji kontrolkę listy
+        /// Inicjalizuje kontrolkę listy
         /// </summary>
         private void InicjalizujWidok()
         {
@@ -58,7 +58,7 @@ namespace SelroTro.Expertis
         }
 
         /// <summary>
-        /// Wyświetla znalezioną listę różnic - wartości pobieranie na wywołaniu
+        /// Wyświetla znalezioną listę różnic - wartości przekazane w konstruktorze
         /// </summary>
         private void WyswietlRoznice()
         {
